@@ -1,0 +1,136 @@
+namespace DB_ABT.DBS_Klassen
+{
+    using System;
+    using System.Data;
+    using System.Collections.ObjectModel;
+    using DB_ABT.Models;
+    using DB_ABT.ViewModels;
+
+
+
+    public class Dbs_QueriesExceute
+    {
+        public static string SQL_getAbteilungen()
+        {
+            string rc = "SELECT Pindex, shortname, longname FROM Department ORDER BY shortname;";
+            return rc;
+        }
+
+        public static ObservableCollection_Dept getItemsFromDept()
+        {
+            ObservableCollection_Dept rc = new ObservableCollection_Dept();
+            ObservableCollection<ModelDept> list = rc.Items;
+
+            String sql = SQL_getAbteilungen();
+            Dbs dbs = Dbs.getDbsInstance();
+
+            DataTable daten = dbs.selectDBS(sql);
+            ModelDept model = null;
+            foreach (DataRow row in daten.Rows)
+            {
+
+                model = new ModelDept();
+                model.PIndex = (int)row.ItemArray[0];
+                model.ShortName = (string)row.ItemArray[1];
+                model.LongName = (string)row.ItemArray[2];
+                model.newAttrib = false;
+                model.modifyAttrib = false;
+                list.Add(model);
+            }
+            return rc;
+        }
+
+        public static ObservableCollection<ModelDept> getListFromAbt()
+        {
+            ObservableCollection<ModelDept> rc = new ObservableCollection<ModelDept>();
+
+            String sql = SQL_getAbteilungen();
+            Dbs dbs = Dbs.getDbsInstance();
+
+            DataTable daten = dbs.selectDBS(sql);
+            ModelDept model = null;
+            foreach (DataRow row in daten.Rows)
+            {
+
+                model = new ModelDept();
+                model.PIndex = (int)row.ItemArray[0];
+                model.ShortName = (string)row.ItemArray[1];
+                model.LongName = (string)row.ItemArray[2];
+                model.newAttrib = false;
+                model.modifyAttrib = false;
+                rc.Add(model);
+            }
+            return rc;
+        }
+
+        public static string SQL_getMitarbeiter()
+        {
+            string rc = "SELECT firstname, lastname, monthsalary, Pindex, deptindex FROM Employee ORDER BY lastname, firstname;";
+            return rc;
+        }
+
+        public static ObservableCollection_Employee getItemsFromMitarbeiter()
+        {
+            ObservableCollection_Employee rc = new ObservableCollection_Employee();
+            ObservableCollection<ModelEmployee> list = rc.Items;
+
+            String sql = SQL_getMitarbeiter();
+            Dbs dbs = Dbs.getDbsInstance();
+
+            DataTable daten = dbs.selectDBS(sql);
+            ModelEmployee model = null;
+            foreach (DataRow row in daten.Rows)
+            {
+
+                model = new ModelEmployee();
+                model.Firstname = (string)row.ItemArray[0];
+                model.Lastname = (string)row.ItemArray[1];
+                model.Monthsalary = (double)row.ItemArray[2];
+                model.PIndex = (int)row.ItemArray[3];
+                model.DeptIindex = (int)row.ItemArray[4];
+                model.newAttrib = false;
+                model.modifyAttrib = false;
+                list.Add(model);
+            }
+            return rc;
+        }
+
+        public static DataTable getDataTableFromMitarbeiter()
+        {
+            String sql = SQL_getMitarbeiter();
+            Dbs dbs = Dbs.getDbsInstance();
+
+            DataTable daten = dbs.selectDBS(sql);
+            return daten;
+        }
+
+
+        public static string SQL_getAbteilungenFromMitarbeiter()
+        {
+            string rc = "SELECT DISTINCT DeptIndex FROM Employee;";
+            return rc;
+        }
+
+
+        public static bool isForeignKeyInMitarbeiter(long aindex)
+        {
+            string sql = SQL_getAbteilungenFromMitarbeiter();
+            Dbs dbs = Dbs.getDbsInstance();
+
+            DataTable table = dbs.selectDBS(sql);
+            bool rc = false;
+            foreach(DataRow row in table.Rows)
+            {
+                long key = (int)row.ItemArray[0];
+                if (key == aindex)
+                {
+                    rc = true;
+                    break;
+                }
+            }
+
+            return rc;
+        }
+
+    }
+}

@@ -1,0 +1,207 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace DB_ABT.Models
+{
+    public class ModelEmployee : ModelBase
+    {
+        long pindex;
+        string firstname;
+        string lastname;
+        double monthsalary;
+        double yearsalary;
+        long deptIindex;
+        ModelDept dept;
+
+        //
+        // virtual collections
+        //
+        public static ObservableCollection<ModelDept> dept_items = new ObservableCollection<ModelDept>();
+
+        //
+        // Constructor
+        //
+        public ModelEmployee()
+            : this(-1, "", "", 0, -1)
+        { }
+
+        //
+        // Constructor
+        //
+        public ModelEmployee(long pindex, string firstname, string lastname, double monthsalary, long aindex)
+        {
+            this.Firstname = firstname;
+            this.Lastname = lastname;
+            this.Monthsalary = monthsalary;
+            this.DeptIindex = aindex;
+
+        }
+
+        //
+        // set model dept
+        //
+        public void setDept()
+        {
+
+            foreach (ModelDept p in dept_items)
+                if (p.PIndex == deptIindex)
+                {
+                    // Stores a copy of the matching department. If none matches, dept keeps its
+                    // previous value.
+                    dept = new ModelDept(p);
+                    break;
+                }
+        }
+
+        //
+        //
+        // Compare objects
+        public override int CompareTo(object obj)
+        {
+            // Sorts by last name, then by first name, using the current culture. A null lastname
+            // on this object throws.
+            ModelEmployee other = (ModelEmployee)obj;
+            int r0 = lastname.CompareTo(other.lastname);
+            if (r0 != 0)
+                return r0;
+
+            int r1 = firstname.CompareTo(other.firstname);
+            return r1;
+        }
+
+        //
+        // format quoted string with values
+        //
+        public string getFirstnameQuote()
+        {
+            // Doubles single quotes so the value can be embedded in an SQL string literal. Null
+            // becomes ''.
+            return "'" + (firstname ?? "").Replace("'", "''") + "'";
+        }
+        public string getLastameQuote()
+        {
+            return "'" + (lastname ?? "").Replace("'", "''") + "'";
+        }
+        //
+        // public properties
+        //
+        public string Firstname
+        {
+            get { return firstname; }
+            set
+            {
+                if (value != firstname)
+                {
+                    NotifyPropertyChanged("Firstname");
+                    this.modifyAttrib = true;
+                    firstname = value;
+                    System.Diagnostics.Debug.WriteLine("Change Firstname: " + firstname);
+                }
+            }
+        }
+        public string getLastnameQuote()
+        {
+            return "'" + (lastname ?? "").Replace("'", "''") + "'";
+        }
+        public string Lastname 
+        {
+            get {return  lastname;}
+            set { if (value != lastname)
+                {
+                    NotifyPropertyChanged("Lastname");
+                    this.modifyAttrib = true;
+                    lastname = value;
+                    System.Diagnostics.Debug.WriteLine("Change Lastname: " + lastname);
+                }
+            }
+        }
+
+        public double Monthsalary 
+        {
+            get { return monthsalary; }
+            set
+            {
+                if (value != monthsalary)
+                {
+                    NotifyPropertyChanged("Monthsalary");
+                    this.modifyAttrib = true;
+                    monthsalary = value;
+                    // Setting the month salary keeps the year salary at twelve times its value,
+                    // for example 2500 gives 30000.
+                    this.Yearsalary = monthsalary * 12;
+                    System.Diagnostics.Debug.WriteLine("Change Monthsalary: " + monthsalary);
+                }
+            }
+        }
+        public double Yearsalary
+        {
+            get { return yearsalary; }
+            set
+            {
+                if (value != yearsalary)
+                {
+                    NotifyPropertyChanged("Yearsalary");
+                    this.modifyAttrib = true;
+                    yearsalary = value;
+                    System.Diagnostics.Debug.WriteLine("Change Yearsalary: " + yearsalary);
+                }
+            }
+        }
+        //
+        // externally change Yearsalary --> update
+        //
+        public void updateYearsalary()
+        {
+            NotifyPropertyChanged("Yearsalary");
+            System.Diagnostics.Debug.WriteLine("updateYearsalary: " + yearsalary);
+        }
+
+       public long PIndex    
+       {
+            get { return pindex; }
+            set {
+                if (value != pindex)
+                {
+                    NotifyPropertyChanged("PIndex");
+                    this.modifyAttrib = true;
+                    pindex = value;
+                }
+            }
+       }
+        //
+        // public access to external model Dept
+        // 
+        public ModelDept Dept 
+        {
+             get { return dept; }
+             set { 
+                 NotifyPropertyChanged("Dept"); 
+                 this.modifyAttrib = true;
+                 dept = value;
+                 // deptIindex is set directly, so the AIndex change notification is not raised. A
+                 // null value throws here.
+                 deptIindex = dept.PIndex;
+             } 
+        }
+
+        public long DeptIindex 
+        {
+            get { return deptIindex; }
+            set
+            {
+                if (value != deptIindex)
+                {
+                    // Raises "AIndex" rather than the property's own name, so bindings to
+                    // DeptIindex are not notified.
+                    NotifyPropertyChanged("AIndex");
+                    this.modifyAttrib = true;
+                    deptIindex = value;
+                }
+            }
+        }
+        public override string ToString()
+        {
+            return lastname + "   " + firstname;
+        }
+    }
+}
