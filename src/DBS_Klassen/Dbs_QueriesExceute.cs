@@ -16,6 +16,27 @@ namespace DB_ABT.DBS_Klassen
             return rc;
         }
 
+        //
+        // Tabellen und Sequenz einer neuen Datenbank
+        //
+        public static string SQL_createAbteilungen()
+        {
+            string rc = "CREATE TABLE Department (Pindex INTEGER NOT NULL PRIMARY KEY, shortname VARCHAR(40) NOT NULL, longname VARCHAR(100) NOT NULL);";
+            return rc;
+        }
+
+        public static string SQL_createMitarbeiter()
+        {
+            string rc = "CREATE TABLE Employee (Pindex INTEGER NOT NULL PRIMARY KEY, firstname VARCHAR(40) NOT NULL, lastname VARCHAR(40) NOT NULL, monthsalary DOUBLE PRECISION NOT NULL, deptindex INTEGER NOT NULL);";
+            return rc;
+        }
+
+        public static string SQL_createSequenz()
+        {
+            string rc = "CREATE SEQUENCE seq;";
+            return rc;
+        }
+
         public static ObservableCollection_Dept getItemsFromDept()
         {
             ObservableCollection_Dept rc = new ObservableCollection_Dept();

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 
 namespace DB_ABT.Models
 {
-    public class ModelEmployee : ModelBase
+    public partial class ModelEmployee : ModelBase
     {
         long pindex;
         string firstname;
@@ -196,6 +196,8 @@ namespace DB_ABT.Models
                     NotifyPropertyChanged("AIndex");
                     this.modifyAttrib = true;
                     deptIindex = value;
+                    // Dept folgt dem neuen Schlüssel
+                    setDept();
                 }
             }
         }

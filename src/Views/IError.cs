@@ -1,0 +1,10 @@
+namespace DB_ABT.Views
+{
+    //
+    // Rückmeldung der Validierung an das Fenster
+    //
+    public interface IError
+    {
+        void setError(bool error);
+    }
+}
