@@ -75,7 +75,7 @@ namespace DB_ABT.ViewModels
             // löschen
             foreach (ModelDept model in this.deleteItems)
             {
-                work = "DELETE FROM Abteilung WHERE pindex=" + model.PIndex + ";";
+                work = "DELETE FROM Department WHERE Pindex=" + model.PIndex + ";";
                 db.changeDBS(work);
             }
 
@@ -84,14 +84,14 @@ namespace DB_ABT.ViewModels
             {
                 if (model.newAttrib)
                 {
-                    work = "INSERT INTO Abteilung(pindex, kurzbez, bez) Values (" + model.PIndex + ", " + model.getKurzBezQuote() + ", " + model.getBezQuote() + ");";
+                    work = "INSERT INTO Department(Pindex, shortname, longname) Values (" + model.PIndex + ", " + model.getKurzBezQuote() + ", " + model.getBezQuote() + ");";
                     db.changeDBS(work);
                 }
                 else
                 {
                     if (model.modifyAttrib)
                     {
-                        work = "UPDATE Abteilung  SET kurzbez=" + model.getKurzBezQuote() + ", bez=" + model.getBezQuote() + "  WHERE pindex=" + model.PIndex + ";";
+                        work = "UPDATE Department  SET shortname=" + model.getKurzBezQuote() + ", longname=" + model.getBezQuote() + "  WHERE Pindex=" + model.PIndex + ";";
                         db.changeDBS(work);
                     }
                 }

@@ -118,7 +118,7 @@ namespace DB_ABT.ViewModels
             foreach (ModelEmployee e in deleteItems)
             {
                 ModelEmployee s = e;
-                string sSQL = "DELETE FROM Mitarbeiter WHERE pindex=" + s.PIndex + ";";
+                string sSQL = "DELETE FROM Employee WHERE Pindex=" + s.PIndex + ";";
                 dbs.changeDBS(sSQL);
             }
 
@@ -130,7 +130,7 @@ namespace DB_ABT.ViewModels
                 //
                 if (p.newAttrib == true)
                 {
-                    string sSQL3 = "INSERT INTO Mitarbeiter(pindex, vorname, nachname, monatsgehalt, aindex) Values ("
+                    string sSQL3 = "INSERT INTO Employee(Pindex, firstname, lastname, monthsalary, deptindex) Values ("
                             + p.PIndex + ", "
                             + p.getFirstnameQuote()  + ", "
                             + p.getLastameQuote() + ", "
@@ -142,11 +142,11 @@ namespace DB_ABT.ViewModels
 
                 if (p.modifyAttrib == true)
                 {
-                    string sSQL2 = "UPDATE Mitarbeiter  SET vorname=" + p.getFirstnameQuote()
-                        + ", nachname=" + p.getLastameQuote()
-                            + ", monatsgehalt=" + p.Monthsalary.ToString(CultureInfo.InvariantCulture)
-                            + ", AIndex= " + p.DeptIindex
-                            + "  WHERE pindex=" + p.PIndex + ";";
+                    string sSQL2 = "UPDATE Employee  SET firstname=" + p.getFirstnameQuote()
+                        + ", lastname=" + p.getLastameQuote()
+                            + ", monthsalary=" + p.Monthsalary.ToString(CultureInfo.InvariantCulture)
+                            + ", deptindex= " + p.DeptIindex
+                            + "  WHERE Pindex=" + p.PIndex + ";";
                     dbs.changeDBS(sSQL2);
                     continue;
                 }
