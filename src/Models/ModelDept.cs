@@ -44,16 +44,16 @@ namespace DB_ABT.Models
         }
  
 		/// <summary>
-		/// Quotes without escaping, so a ShortName containing ' yields broken SQL text.
+		/// Doubles single quotes so the value can be embedded in an SQL string literal.
 		/// </summary>
 		public string getKurzBezQuote()
         {
-			return  "'" + shortName + "'";
+			return  "'" + (shortName ?? "").Replace("'", "''") + "'";
         }
 
 		public string getBezQuote()
 		{
-			return "'" + longName + "'";
+			return "'" + (longName ?? "").Replace("'", "''") + "'";
 		}
 
 
