@@ -212,9 +212,10 @@ namespace DB_ABT.Views
         {
             if (getModify())
             {
-                // Closing after the save still raises Window_Closing, so the save prompt appears
-                // again there if the flags stay set.
+                // Closing after the save still raises Window_Closing; with the flags cleared it
+                // does not ask again.
                 class_Employee.save2Database();
+                class_Employee.clearModify();
             }
             Close();
         }
