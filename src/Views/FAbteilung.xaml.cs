@@ -194,6 +194,7 @@ namespace DB_ABT.Views
                 ModelDept model = new ModelDept(puid, shortname, longname);
 
                 abtitems.Add(model);
+                navibar.setCount(abtitems.Count);
             }
 
             return;
@@ -223,8 +224,7 @@ namespace DB_ABT.Views
 
         public void setCancel(int nr)
         {
-            DataRowView row = (DataRowView) this.datagrid.SelectedItem;
-            row.Row.CancelEdit();
+            this.datagrid.CancelEdit(DataGridEditingUnit.Row);
         }
 
         private string filter = "";

@@ -174,9 +174,9 @@ namespace DB_ABT.Views
 				mit.Monthsalary = neuDlg.Monthsalary;
 				mit.DeptIindex = neuDlg.AIndex;
                 Dbs dbs = Dbs.getDbsInstance();
-                // Unlike FEmployee, the navigation count is not refreshed after an insert here.
                 mit.PIndex = Dbs.getSequenz("seq");
                 empl_items.Add(mit);
+                navibar.setCount(empl_items.Count);
             }
 		}
 
@@ -200,7 +200,6 @@ namespace DB_ABT.Views
 
         public void setFilter(int nr, string filter)
         {
-			// The bar count is not updated after filtering here, unlike FEmployee.
 			string filtertxt = filter.Trim();
             if (filtertxt.Length == 0)
             {
@@ -211,6 +210,7 @@ namespace DB_ABT.Views
                 // nur die die mit filter teiltext beginnen. 
                 collView.Filter = mit => ((ModelEmployee)mit).Lastname.StartsWith(filter);
             }
+            navibar.setCount(datagrid.Items.Count);
         }
 
         private Boolean getModify()

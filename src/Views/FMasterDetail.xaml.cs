@@ -320,12 +320,14 @@ namespace DB_ABT.Views
 		/// </summary>
 		/// <param name="count"></param>
 		private void setCountDept(long count) {
+			navibar1.setCount(count);
 		}
 		/// <summary>
 		/// Setzen des Textes des Zähler-Info-Feldes
 		/// </summary>
 		/// <param name="count"></param>
 		private void setCountEmployee(long count) {
+			navibar2.setCount(count);
 		}
 
 
@@ -502,8 +504,10 @@ namespace DB_ABT.Views
 		public void setCancel(int nr) {
 			switch (nr) {
 				case 1:
+					datagridDept.CancelEdit(DataGridEditingUnit.Row);
 					break;
 				case 2:
+					datagridEmployee.CancelEdit(DataGridEditingUnit.Row);
 					break;
 			}
 		}
