@@ -65,11 +65,9 @@ namespace DB_ABT.Models
             {
                 if (value != shortName)
                 {
-                    // Notification is raised before the field changes, so a listener reading it
-                    // now still gets the old value.
-                    NotifyPropertyChanged("ShortName");
 					modifyAttrib = true;
 					shortName = value;
+                    NotifyPropertyChanged("ShortName");
 					System.Diagnostics.Debug.WriteLine("Change ShortName: " + shortName);
 				}
 			}
@@ -82,9 +80,9 @@ namespace DB_ABT.Models
             {
                 if (value != longName)
                 {
-                    NotifyPropertyChanged("LongName");
 					modifyAttrib = true;
 					longName = value;
+                    NotifyPropertyChanged("LongName");
 					System.Diagnostics.Debug.WriteLine("Change LongName: " + longName);
 				}
             }
@@ -97,9 +95,9 @@ namespace DB_ABT.Models
             {
                 if (value != pindex)
                 {
-                    NotifyPropertyChanged("PIndex");
 					modifyAttrib = true;
                     pindex = value;
+                    NotifyPropertyChanged("PIndex");
 				}
 			}
         }

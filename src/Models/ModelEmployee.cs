@@ -30,6 +30,7 @@ namespace DB_ABT.Models
         //
         public ModelEmployee(long pindex, string firstname, string lastname, double monthsalary, long aindex)
         {
+            this.PIndex = pindex;
             this.Firstname = firstname;
             this.Lastname = lastname;
             this.Monthsalary = monthsalary;
@@ -49,6 +50,7 @@ namespace DB_ABT.Models
                     // Stores a copy of the matching department. If none matches, dept keeps its
                     // previous value.
                     dept = new ModelDept(p);
+                    NotifyPropertyChanged("Dept");
                     break;
                 }
         }
@@ -92,9 +94,9 @@ namespace DB_ABT.Models
             {
                 if (value != firstname)
                 {
-                    NotifyPropertyChanged("Firstname");
                     this.modifyAttrib = true;
                     firstname = value;
+                    NotifyPropertyChanged("Firstname");
                     System.Diagnostics.Debug.WriteLine("Change Firstname: " + firstname);
                 }
             }
@@ -108,9 +110,9 @@ namespace DB_ABT.Models
             get {return  lastname;}
             set { if (value != lastname)
                 {
-                    NotifyPropertyChanged("Lastname");
                     this.modifyAttrib = true;
                     lastname = value;
+                    NotifyPropertyChanged("Lastname");
                     System.Diagnostics.Debug.WriteLine("Change Lastname: " + lastname);
                 }
             }
@@ -123,9 +125,9 @@ namespace DB_ABT.Models
             {
                 if (value != monthsalary)
                 {
-                    NotifyPropertyChanged("Monthsalary");
                     this.modifyAttrib = true;
                     monthsalary = value;
+                    NotifyPropertyChanged("Monthsalary");
                     // Setting the month salary keeps the year salary at twelve times its value,
                     // for example 2500 gives 30000.
                     this.Yearsalary = monthsalary * 12;
@@ -140,9 +142,9 @@ namespace DB_ABT.Models
             {
                 if (value != yearsalary)
                 {
-                    NotifyPropertyChanged("Yearsalary");
                     this.modifyAttrib = true;
                     yearsalary = value;
+                    NotifyPropertyChanged("Yearsalary");
                     System.Diagnostics.Debug.WriteLine("Change Yearsalary: " + yearsalary);
                 }
             }
@@ -162,9 +164,9 @@ namespace DB_ABT.Models
             set {
                 if (value != pindex)
                 {
-                    NotifyPropertyChanged("PIndex");
                     this.modifyAttrib = true;
                     pindex = value;
+                    NotifyPropertyChanged("PIndex");
                 }
             }
        }
@@ -175,12 +177,12 @@ namespace DB_ABT.Models
         {
              get { return dept; }
              set { 
-                 NotifyPropertyChanged("Dept"); 
                  this.modifyAttrib = true;
                  dept = value;
-                 // deptIindex is set directly, so the AIndex change notification is not raised. A
-                 // null value throws here.
+                 // A null value throws here.
                  deptIindex = dept.PIndex;
+                 NotifyPropertyChanged("Dept"); 
+                 NotifyPropertyChanged("DeptIindex");
              } 
         }
 
@@ -191,11 +193,9 @@ namespace DB_ABT.Models
             {
                 if (value != deptIindex)
                 {
-                    // Raises "AIndex" rather than the property's own name, so bindings to
-                    // DeptIindex are not notified.
-                    NotifyPropertyChanged("AIndex");
                     this.modifyAttrib = true;
                     deptIindex = value;
+                    NotifyPropertyChanged("DeptIindex");
                     // Dept folgt dem neuen Schlüssel
                     setDept();
                 }

@@ -230,8 +230,8 @@ namespace DB_ABT.Views
 			DataGridColumn col = e.Column;
 			// Only the header text is compared, so a renamed column header stops this lock.
 			if (col.Header.Equals("PIndex") || 
-                col.Header.Equals("AIndex") || 
-                col.Header.Equals("Jahresgehalt"))
+                col.Header.Equals("DeptIindex") || 
+                col.Header.Equals("Yearsalary"))
 			{
 				e.Cancel = true; 
 			}

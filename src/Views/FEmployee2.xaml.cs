@@ -66,8 +66,8 @@ namespace DB_ABT.Views
             foreach (PropertyInfo prop in pInfo)
             {
                 System.Diagnostics.Debug.WriteLine( prop.Name); 
-				// ignorieren: AINDEX
-				if (prop.Name.Equals("AIndex")) continue; 
+				// ignorieren: DeptIindex
+				if (prop.Name.Equals("DeptIindex")) continue; 
                 if (prop.Name.Equals("Dept"))
                 {
 					// DataGridComboBoxColumn
@@ -265,7 +265,7 @@ namespace DB_ABT.Views
         {
 			DataGridColumn col = e.Column;
 			if (col.Header.Equals("PIndex") || 
-                col.Header.Equals("AIndex") || 
+                col.Header.Equals("DeptIindex") || 
                 col.Header.Equals("Yearsalary"))
 			{
 				e.Cancel = true; 
