@@ -411,8 +411,7 @@ public static bool WriteRegULong(string root, string KeyName, ulong Value)
     RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(root);
     if (registryKey == null)
       return false;
-    // The DWord kind stores 32 bits, so this only succeeds for values that fit in 32 bits.
-    registryKey.SetValue(KeyName, (object) Value, RegistryValueKind.DWord);
+    registryKey.SetValue(KeyName, (object) Value, RegistryValueKind.QWord);
     return true;
   }
   catch (Exception ex)
