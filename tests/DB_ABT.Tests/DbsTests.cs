@@ -60,5 +60,12 @@ namespace DB_ABT.Tests
                 File.Delete(file);
             }
         }
+
+        // Only the name check runs here: a valid name goes on to the SQL, which needs an open database.
+        [Fact]
+        public void GetSequenz_RefusesNamesWithOtherCharacters()
+        {
+            Assert.Equal(0, Dbs.getSequenz("seq FROM RDB$DATABASE; DROP TABLE Employee"));
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using DB_ABT.Models;
+using DB_ABT.ViewModels;
 using Xunit;
 
 namespace DB_ABT.Tests
@@ -53,6 +54,60 @@ namespace DB_ABT.Tests
             seen.Clear();
             empl.Dept = new ModelDept(3, "IT", "Informatik");
             Assert.Equal(new[] { "Dept=IT", "DeptIindex=3" }, seen);
+        }
+
+        // What save2Database and the closing question go by: new rows are INSERTed, loaded rows
+        // only once changed, and a pending deletion counts as a change.
+        [Fact]
+        public void Departments_FlagsDeletionsAndIdentity()
+        {
+            ObservableCollection_Dept abt = new ObservableCollection_Dept();
+            ModelDept loaded = new ModelDept(1, "EK", "Einkauf");
+            abt.Items.Add(loaded);
+            abt.clearModify();
+            Assert.False(loaded.newAttrib || loaded.modifyAttrib);
+
+            ModelDept inserted = new ModelDept(2, "VK", "Verkauf");   // as FAbteilung.setInsert
+            abt.Items.Add(inserted);
+            Assert.True(inserted.newAttrib);
+
+            abt.Delete(loaded);
+            Assert.DoesNotContain(loaded, abt.Items);
+            Assert.Equal(1, abt.getDeleteItemsCount());
+            abt.clearModify();
+            Assert.Equal(0, abt.getDeleteItemsCount());
+            Assert.False(inserted.newAttrib);
+
+            // the duplicate check and the combo's selection go by ShortName alone
+            Assert.Equal(new ModelDept(9, "VK", "anders"), inserted);
+            Assert.NotEqual(new ModelDept(2, "IT", "Verkauf"), inserted);
+            Assert.Equal(0, inserted.CompareTo(new ModelDept(9, "VK", "")));
+            Assert.True(loaded.CompareTo(inserted) < 0);
+        }
+
+        [Fact]
+        public void Employees_SalaryOrderDepartmentAndDeletions()
+        {
+            ModelDept it = new ModelDept(3, "IT", "Informatik");
+            ModelEmployee.dept_items = new ObservableCollection<ModelDept> { new ModelDept(1, "EK", "Einkauf"), it };
+
+            ModelEmployee berg = new ModelEmployee(1, "Eva", "Berg", 2500, 1);
+            Assert.Equal(30000, berg.Yearsalary);
+            Assert.Equal("EK", berg.Dept.ShortName);   // setDept found key 1
+
+            berg.Dept = it;
+            Assert.Equal(3, berg.DeptIindex);
+
+            Assert.True(berg.CompareTo(new ModelEmployee(2, "Anna", "Kurz", 0, 1)) < 0);
+            Assert.True(berg.CompareTo(new ModelEmployee(2, "Anna", "Berg", 0, 1)) > 0);
+
+            ObservableCollection_Employee empl = new ObservableCollection_Employee();
+            empl.Items.Add(berg);
+            empl.Delete(berg);
+            Assert.Empty(empl.Items);
+            Assert.Equal(1, empl.getDeleteItemsCount());
+            empl.clearModify();
+            Assert.Equal(0, empl.getDeleteItemsCount());
         }
     }
 }
