@@ -113,9 +113,8 @@ namespace DB_ABT.Views
 			datagrid.Columns[2].Width = 50.0;
 
 			datagrid.CanUserAddRows = false;
-			// Throws on an empty list; the details pane starts on the first stored item, not on
-			// the first sorted row.
-			gridDetails.DataContext = class_Employee.Items[0]; 
+			// The details pane starts on the first stored item, not on the first sorted row.
+			gridDetails.DataContext = class_Employee.Items.FirstOrDefault(); 
 		}
 
         // Interface INavigatorbar

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
+using System.Linq;
 
 using DB_ABT.UserControls;
 using DB_ABT.Models;
@@ -112,8 +113,7 @@ namespace DB_ABT.Views
 
 			datagridDept.CanUserAddRows = false;
 
-			// This throws when there are no departments, so the dialog needs at least one record.
-			datagridDept.DataContext = dept_items[0];
+			datagridDept.DataContext = dept_items.FirstOrDefault();
 
 		}
 
@@ -156,8 +156,7 @@ namespace DB_ABT.Views
 
 			datagridEmployee.CanUserAddRows = false;
 
-			// This throws when there are no employees.
-			datagridEmployee.DataContext = empl_items[0];
+			datagridEmployee.DataContext = empl_items.FirstOrDefault();
 
 		}
 
