@@ -147,7 +147,7 @@ namespace DB_ABT.Views
 
         public void setLast(int nr)
         {
-            this.datagrid.SelectedIndex = this.abtitems.Count - 1;
+            this.datagrid.SelectedIndex = this.datagrid.Items.Count - 1;
             this.datagrid.ScrollIntoView(this.datagrid.SelectedItem);
             this.datagrid.Focus();
         }

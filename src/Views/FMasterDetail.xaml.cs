@@ -416,12 +416,12 @@ namespace DB_ABT.Views
 		public void setLast(int nr) {
 			switch (nr) {
 				case 1:
-					datagridDept.SelectedIndex = dept_items.Count - 1;
+					datagridDept.SelectedIndex = datagridDept.Items.Count - 1;
 					datagridDept.ScrollIntoView(datagridDept.SelectedItem);
 					datagridDept.Focus();
 					break;
 				case 2:
-					datagridEmployee.SelectedIndex = empl_items.Count - 1;
+					datagridEmployee.SelectedIndex = datagridEmployee.Items.Count - 1;
 					datagridEmployee.ScrollIntoView(datagridEmployee.SelectedItem);
 					datagridEmployee.Focus();
 					break;
