@@ -47,6 +47,7 @@ namespace DB_ABT.DBS_Klassen
 
             DataTable daten = dbs.selectDBS(sql);
             ModelDept model = null;
+            if (daten == null) return rc;
             foreach (DataRow row in daten.Rows)
             {
 
@@ -70,6 +71,7 @@ namespace DB_ABT.DBS_Klassen
 
             DataTable daten = dbs.selectDBS(sql);
             ModelDept model = null;
+            if (daten == null) return rc;
             foreach (DataRow row in daten.Rows)
             {
 
@@ -100,6 +102,7 @@ namespace DB_ABT.DBS_Klassen
 
             DataTable daten = dbs.selectDBS(sql);
             ModelEmployee model = null;
+            if (daten == null) return rc;
             foreach (DataRow row in daten.Rows)
             {
 
@@ -139,6 +142,8 @@ namespace DB_ABT.DBS_Klassen
             Dbs dbs = Dbs.getDbsInstance();
 
             DataTable table = dbs.selectDBS(sql);
+            // Abfrage fehlgeschlagen: die Abteilung gilt als verwendet und wird nicht gelöscht
+            if (table == null) return true;
             bool rc = false;
             foreach(DataRow row in table.Rows)
             {
