@@ -179,8 +179,8 @@ namespace DB_ABT.Models
              set { 
                  this.modifyAttrib = true;
                  dept = value;
-                 // A null value throws here.
-                 deptIindex = dept.PIndex;
+                 // null: keine Abteilung (-1), wie bei new ModelEmployee()
+                 deptIindex = dept != null ? dept.PIndex : -1;
                  NotifyPropertyChanged("Dept"); 
                  NotifyPropertyChanged("DeptIindex");
              } 
