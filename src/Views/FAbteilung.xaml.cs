@@ -52,7 +52,7 @@ namespace DB_ABT.Views
             {
                 BindingGroup group = (value as BindingGroup);
                 ModelDept cell = group.Items[0] as ModelDept;
-                int rowindex = this.grid.Items.IndexOf(cell);
+                int rowindex = this.abtitems.IndexOf(cell);
                 String work1 = cell.ShortName.Trim().ToUpper();
                 if (work1.Length == 0)
                 {
