@@ -235,7 +235,7 @@ namespace DB_ABT.Views
             ICollectionView dataView;
             this.filter = filter.Trim();
 
-            if (filter.Length == 0)
+            if (this.filter.Length == 0)
             {
                 dataView = CollectionViewSource.GetDefaultView(this.datagrid.ItemsSource);
                 dataView.Filter = null;
@@ -243,7 +243,7 @@ namespace DB_ABT.Views
             else
             {
                 dataView = CollectionViewSource.GetDefaultView(datagrid.ItemsSource);
-                dataView.Filter = o => ((ModelDept) o).ShortName.StartsWith(filter);
+                dataView.Filter = o => ((ModelDept) o).ShortName.StartsWith(this.filter);
             }
 
             navibar.setCount(this.datagrid.Items.Count);

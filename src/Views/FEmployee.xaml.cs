@@ -166,7 +166,7 @@ namespace DB_ABT.Views
             } else 
             {
                 // nur die die mit filter teiltext beginnen. 
-                collView.Filter = mit => ((ModelEmployee)mit).Lastname.StartsWith(filter);
+                collView.Filter = mit => ((ModelEmployee)mit).Lastname.StartsWith(filtertxt);
             }
             // The view count is used, so the bar shows how many rows pass the filter.
             navibar.setCount(datagrid.Items.Count);

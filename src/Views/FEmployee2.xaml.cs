@@ -207,7 +207,7 @@ namespace DB_ABT.Views
             } else 
             {
                 // nur die die mit filter teiltext beginnen. 
-                collView.Filter = mit => ((ModelEmployee)mit).Lastname.StartsWith(filter);
+                collView.Filter = mit => ((ModelEmployee)mit).Lastname.StartsWith(filtertxt);
             }
             navibar.setCount(datagrid.Items.Count);
         }

@@ -558,7 +558,7 @@ namespace DB_ABT.Views
 					if (sfilter.Length == 0)
 						collViewDept.Filter = null;
 					else
-						collViewDept.Filter = dept => (dept as ModelDept).ShortName.StartsWith(filter);
+						collViewDept.Filter = dept => (dept as ModelDept).ShortName.StartsWith(sfilter);
 					// The grid's Items reflect the filtered view, so the count shows only the
 					// visible rows.
 					navibar1.setCount(datagridDept.Items.Count);
