@@ -137,7 +137,7 @@ namespace DB_ABT.Views
 
         public void setNext(int nr)
         {
-            if (this.datagrid.SelectedIndex < this.abtitems.Count - 1)
+            if (this.datagrid.SelectedIndex < this.datagrid.Items.Count - 1)
             {
                 this.datagrid.SelectedIndex = this.datagrid.SelectedIndex + 1;
                 this.datagrid.ScrollIntoView(this.datagrid.SelectedItem);
@@ -194,7 +194,7 @@ namespace DB_ABT.Views
                 ModelDept model = new ModelDept(puid, shortname, longname);
 
                 abtitems.Add(model);
-                navibar.setCount(abtitems.Count);
+                navibar.setCount(this.datagrid.Items.Count);
             }
 
             return;
@@ -216,7 +216,7 @@ namespace DB_ABT.Views
                     if (Basis.readYesNo("Wollen Sie wirklich diese Abteilung löschen ?\r\nAbteilung: " + model.ShortName + " (" + model.LongName + ")", "Abteilung löschen"))
                     {
                         abt_class.Delete(model);
-                        navibar.setCount(abtitems.Count);
+                        navibar.setCount(this.datagrid.Items.Count);
                     }
                 }
             }

@@ -131,7 +131,7 @@ namespace DB_ABT.Views
                 // in the list holds a real key when it is saved.
                 mit.PIndex = Dbs.getSequenz("seq");
                 empl_items.Add(mit);
-                navibar.setCount(empl_items.Count);
+                navibar.setCount(datagrid.Items.Count);
 			}
 		}
 
@@ -145,7 +145,7 @@ namespace DB_ABT.Views
                     // Removal goes through class_Employee rather than straight through the list,
                     // because getDeleteItemsCount counts these deletions for the save check.
                     class_Employee.Delete(mit);
-                    navibar.setCount(empl_items.Count);
+                    navibar.setCount(datagrid.Items.Count);
 				}
 			}
 		}

@@ -175,7 +175,7 @@ namespace DB_ABT.Views
                 Dbs dbs = Dbs.getDbsInstance();
                 mit.PIndex = Dbs.getSequenz("seq");
                 empl_items.Add(mit);
-                navibar.setCount(empl_items.Count);
+                navibar.setCount(datagrid.Items.Count);
             }
 		}
 
@@ -187,7 +187,7 @@ namespace DB_ABT.Views
 				if (Basis.readYesNo("Wollen Sie wirklich diesen Mitarbeiter löschen ?\r\nMitarbeiter: " + mit.Lastname + ", " + mit.Firstname + ")", "Mitarbeiter löschen"))
 				{
                     class_Employee.Delete(mit);
-                    navibar.setCount(empl_items.Count);
+                    navibar.setCount(datagrid.Items.Count);
 				}
 			}
 		}

@@ -393,14 +393,14 @@ namespace DB_ABT.Views
 		public void setNext(int nr) {
 			switch (nr) {
 				case 1:
-					if (datagridDept.SelectedIndex < dept_items.Count - 1) {
+					if (datagridDept.SelectedIndex < datagridDept.Items.Count - 1) {
 						datagridDept.SelectedIndex = datagridDept.SelectedIndex + 1;
 						datagridDept.ScrollIntoView(datagridDept.SelectedItem);
 						datagridDept.Focus();
 					}
 					break;
 				case 2:
-					if (datagridEmployee.SelectedIndex < empl_items.Count - 1) {
+					if (datagridEmployee.SelectedIndex < datagridEmployee.Items.Count - 1) {
 						datagridEmployee.SelectedIndex = datagridEmployee.SelectedIndex + 1;
 						datagridEmployee.ScrollIntoView(datagridEmployee.SelectedItem);
 						datagridEmployee.Focus();
@@ -453,7 +453,7 @@ namespace DB_ABT.Views
 						// An addition to the source passes through the view's filter, so a new
 						// employee of another department stays hidden.
 						empl_items.Add(emp);
-						navibar2.setCount(empl_items.Count);
+						navibar2.setCount(datagridEmployee.Items.Count);
 					}
 
 					break;
@@ -479,7 +479,7 @@ namespace DB_ABT.Views
 								// The delete goes through the wrapper so that it counts in
 								// getDeleteItemsCount and is picked up on save.
 								class_Dept.Delete(item1);
-								navibar1.setCount(dept_items.Count);
+								navibar1.setCount(datagridDept.Items.Count);
 							}
 						}
 					}
@@ -489,7 +489,7 @@ namespace DB_ABT.Views
 					if (item != null) {
 						if (Basis.readYesNo("Wollen Sie wirklich diesen Mitarbeiter löschen ?\r\nMitarbeiter: " + item.Lastname + ", " + item.Firstname + ")", "Mitarbeiter löschen")) {
 							class_Employee.Delete(item);
-							navibar2.setCount(empl_items.Count);
+							navibar2.setCount(datagridEmployee.Items.Count);
 						}
 					}
 					break;
