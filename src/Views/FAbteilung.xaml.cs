@@ -167,7 +167,7 @@ namespace DB_ABT.Views
 
                 shortname = rd.Input1;
                 longname = rd.Input2;
-                String sn = shortname.ToUpper();
+                String sn = shortname.Trim().ToUpper();
                 if (sn.Length == 0)
                 {
                     MessageBox.Show("Bitte geben Sie eine Kurzbezeichnung ein. Eine leere Kurzbezeichnung ist verboten.", "Eintrag Bearbeitung", MessageBoxButton.OK, MessageBoxImage.Hand);
