@@ -279,8 +279,10 @@ public static string ReadRegString(string root, string KeyName)
 {
   try
   {
-    RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(root);
-    return registryKey != null ? (registryKey.GetValue(KeyName) != null ? registryKey.GetValue(KeyName).ToString() : "") : "";
+    using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(root))
+    {
+      return registryKey != null ? (registryKey.GetValue(KeyName) != null ? registryKey.GetValue(KeyName).ToString() : "") : "";
+    }
   }
   catch (Exception ex)
   {
@@ -293,20 +295,22 @@ public static long ReadRegLong(string root, string KeyName)
 {
   try
   {
-    RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(root);
-    if (registryKey == null)
-      return 0L;
-    long num;
-    if (registryKey.GetValue(KeyName) != null)
+    using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(root))
     {
-      string s = registryKey.GetValue(KeyName).ToString();
-      // Parsing as an unsigned value first means a negative stored string throws and lands in the
-      // catch block. Values above long.MaxValue wrap to negatives when cast.
-      num = (long) Convert.ToUInt64(s);
+      if (registryKey == null)
+        return 0L;
+      long num;
+      if (registryKey.GetValue(KeyName) != null)
+      {
+        string s = registryKey.GetValue(KeyName).ToString();
+        // Parsing as an unsigned value first means a negative stored string throws and lands in the
+        // catch block. Values above long.MaxValue wrap to negatives when cast.
+        num = (long) Convert.ToUInt64(s);
+      }
+      else
+        num = 0L;
+      return num;
     }
-    else
-      num = 0L;
-    return num;
   }
   catch (Exception ex)
   {
@@ -319,18 +323,20 @@ public static int ReadRegInt(string root, string KeyName)
 {
   try
   {
-    RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(root);
-    if (registryKey == null)
-      return 0;
-    int num;
-    if (registryKey.GetValue(KeyName) != null)
+    using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(root))
     {
-      string s = registryKey.GetValue(KeyName).ToString();
-      num = Convert.ToInt32(s);
+      if (registryKey == null)
+        return 0;
+      int num;
+      if (registryKey.GetValue(KeyName) != null)
+      {
+        string s = registryKey.GetValue(KeyName).ToString();
+        num = Convert.ToInt32(s);
+      }
+      else
+        num = 0;
+      return num;
     }
-    else
-      num = 0;
-    return num;
   }
   catch (Exception ex)
   {
@@ -344,17 +350,19 @@ public static ulong ReadRegULong(string root, string KeyName)
   ulong num = 0;
   try
   {
-    RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(root);
-    if (registryKey == null)
-      return 0;
-    if (registryKey.GetValue(KeyName) != null)
+    using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(root))
     {
-      string s = registryKey.GetValue(KeyName).ToString();
-      num = Convert.ToUInt64(s);
+      if (registryKey == null)
+        return 0;
+      if (registryKey.GetValue(KeyName) != null)
+      {
+        string s = registryKey.GetValue(KeyName).ToString();
+        num = Convert.ToUInt64(s);
+      }
+      else
+        num = 0UL;
+      return num;
     }
-    else
-      num = 0UL;
-    return num;
   }
   catch (Exception ex)
   {
@@ -368,17 +376,19 @@ public static double ReadRegDouble(string root, string KeyName)
   double num = 0.0;
   try
   {
-    RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(root);
-    if (registryKey == null)
-      return 0.0;
-    if (registryKey.GetValue(KeyName) != null)
+    using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(root))
     {
-      string s = registryKey.GetValue(KeyName).ToString();
-      num = Convert.ToDouble(s);
+      if (registryKey == null)
+        return 0.0;
+      if (registryKey.GetValue(KeyName) != null)
+      {
+        string s = registryKey.GetValue(KeyName).ToString();
+        num = Convert.ToDouble(s);
+      }
+      else
+        num = 0.0;
+      return num;
     }
-    else
-      num = 0.0;
-    return num;
   }
   catch (Exception ex)
   {
@@ -391,11 +401,13 @@ public static bool WriteRegString(string root, string KeyName, string Value)
 {
   try
   {
-    RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(root);
-    if (registryKey == null)
-      return false;
-    registryKey.SetValue(KeyName, (object) Value, RegistryValueKind.String);
-    return true;
+    using (RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(root))
+    {
+      if (registryKey == null)
+        return false;
+      registryKey.SetValue(KeyName, (object) Value, RegistryValueKind.String);
+      return true;
+    }
   }
   catch (Exception ex)
   {
@@ -408,11 +420,13 @@ public static bool WriteRegULong(string root, string KeyName, ulong Value)
 {
   try
   {
-    RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(root);
-    if (registryKey == null)
-      return false;
-    registryKey.SetValue(KeyName, (object) Value, RegistryValueKind.QWord);
-    return true;
+    using (RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(root))
+    {
+      if (registryKey == null)
+        return false;
+      registryKey.SetValue(KeyName, (object) Value, RegistryValueKind.QWord);
+      return true;
+    }
   }
   catch (Exception ex)
   {
@@ -425,11 +439,13 @@ public static bool WriteRegInt(string root, string KeyName, int Value)
 {
   try
   {
-    RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(root);
-    if (registryKey == null)
-      return false;
-    registryKey.SetValue(KeyName, (object) Value, RegistryValueKind.DWord);
-    return true;
+    using (RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(root))
+    {
+      if (registryKey == null)
+        return false;
+      registryKey.SetValue(KeyName, (object) Value, RegistryValueKind.DWord);
+      return true;
+    }
   }
   catch (Exception ex)
   {
@@ -442,11 +458,13 @@ public static bool WriteRegDouble(string root, string KeyName, double Value)
 {
   try
   {
-    RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(root);
-    if (registryKey == null)
-      return false;
-    registryKey.SetValue(KeyName, (object) Value.ToString(), RegistryValueKind.String);
-    return true;
+    using (RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(root))
+    {
+      if (registryKey == null)
+        return false;
+      registryKey.SetValue(KeyName, (object) Value.ToString(), RegistryValueKind.String);
+      return true;
+    }
   }
   catch (Exception ex)
   {
@@ -459,20 +477,22 @@ public static bool ReadRegBool(string root, string KeyName)
 {
   try
   {
-    RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(root);
-    if (registryKey == null)
-      return false;
-    bool flag;
-    if (registryKey.GetValue(KeyName) != null)
+    using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(root))
     {
-      // Expects a DWord as written by WriteRegBool. A value of any other stored type makes the
-      // cast throw, and the result becomes false.
-      int num = (int) registryKey.GetValue(KeyName);
-      flag = num == 1;
+      if (registryKey == null)
+        return false;
+      bool flag;
+      if (registryKey.GetValue(KeyName) != null)
+      {
+        // Expects a DWord as written by WriteRegBool. A value of any other stored type makes the
+        // cast throw, and the result becomes false.
+        int num = (int) registryKey.GetValue(KeyName);
+        flag = num == 1;
+      }
+      else
+        flag = false;
+      return flag;
     }
-    else
-      flag = false;
-    return flag;
   }
   catch (Exception ex)
   {
@@ -485,14 +505,16 @@ public static bool WriteRegBool(string root, string KeyName, bool Value)
 {
   try
   {
-    RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(root);
-    if (registryKey == null)
-      return false;
-    if (Value)
-      registryKey.SetValue(KeyName, (object) 1, RegistryValueKind.DWord);
-    else
-      registryKey.SetValue(KeyName, (object) 0, RegistryValueKind.DWord);
-    return true;
+    using (RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(root))
+    {
+      if (registryKey == null)
+        return false;
+      if (Value)
+        registryKey.SetValue(KeyName, (object) 1, RegistryValueKind.DWord);
+      else
+        registryKey.SetValue(KeyName, (object) 0, RegistryValueKind.DWord);
+      return true;
+    }
   }
   catch (Exception ex)
   {
