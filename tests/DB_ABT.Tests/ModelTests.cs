@@ -99,7 +99,6 @@ namespace DB_ABT.Tests
             Assert.Equal(3, berg.DeptIindex);
             berg.Dept = null;   // cleared combo: no department, as in new ModelEmployee()
             Assert.Equal(-1, berg.DeptIindex);
-            berg.Dept = it;
 
             Assert.True(berg.CompareTo(new ModelEmployee(2, "Anna", "Kurz", 0, 1)) < 0);
             Assert.True(berg.CompareTo(new ModelEmployee(2, "Anna", "Berg", 0, 1)) > 0);
