@@ -44,9 +44,7 @@ public static string UML(string input)
 if (input==null)
     return "";
   
-  string sAie = input;
-  string e = sAie.Replace("ä", "&#228;");
-  e = e.Replace("ä", "&#228;");
+  string e = input.Replace("ä", "&#228;");
   e = e.Replace("Ä", "&#196;");
   e = e.Replace("ö", "&#246;");
   e = e.Replace("Ö", "&#214;");
@@ -144,7 +142,7 @@ public static string Long_Str_Komma(long number)
 /// </summary>
 public static string Best_KB(long size)
 {
-  double num = (double) size / 1024.0;
+  double num = size / 1024.0;
   if (size < 1000L)
     return size.ToString() + " Bytes";
   if (num < 1000.0)
@@ -152,8 +150,7 @@ public static string Best_KB(long size)
   double d = num / 1024.0;
   if (d < 1000.0)
     return d.ToString("#.#") + " MB";
-  double num1 = d / 1024.0;
-  return num1.ToString("#.##") + " GB";
+  return (d / 1024.0).ToString("#.##") + " GB";
 }
 
 /// <summary>
@@ -405,7 +402,7 @@ public static bool WriteRegString(string root, string KeyName, string Value)
     {
       if (registryKey == null)
         return false;
-      registryKey.SetValue(KeyName, (object) Value, RegistryValueKind.String);
+      registryKey.SetValue(KeyName, Value, RegistryValueKind.String);
       return true;
     }
   }
@@ -424,7 +421,7 @@ public static bool WriteRegULong(string root, string KeyName, ulong Value)
     {
       if (registryKey == null)
         return false;
-      registryKey.SetValue(KeyName, (object) Value, RegistryValueKind.QWord);
+      registryKey.SetValue(KeyName, Value, RegistryValueKind.QWord);
       return true;
     }
   }
@@ -443,7 +440,7 @@ public static bool WriteRegInt(string root, string KeyName, int Value)
     {
       if (registryKey == null)
         return false;
-      registryKey.SetValue(KeyName, (object) Value, RegistryValueKind.DWord);
+      registryKey.SetValue(KeyName, Value, RegistryValueKind.DWord);
       return true;
     }
   }
@@ -462,7 +459,7 @@ public static bool WriteRegDouble(string root, string KeyName, double Value)
     {
       if (registryKey == null)
         return false;
-      registryKey.SetValue(KeyName, (object) Value.ToString(), RegistryValueKind.String);
+      registryKey.SetValue(KeyName, Value.ToString(), RegistryValueKind.String);
       return true;
     }
   }
@@ -510,9 +507,9 @@ public static bool WriteRegBool(string root, string KeyName, bool Value)
       if (registryKey == null)
         return false;
       if (Value)
-        registryKey.SetValue(KeyName, (object) 1, RegistryValueKind.DWord);
+        registryKey.SetValue(KeyName, 1, RegistryValueKind.DWord);
       else
-        registryKey.SetValue(KeyName, (object) 0, RegistryValueKind.DWord);
+        registryKey.SetValue(KeyName, 0, RegistryValueKind.DWord);
       return true;
     }
   }

@@ -45,8 +45,7 @@ namespace DB_ABT.DBS_Klassen
                     object[] o = r.ItemArray;
                     // This cast requires the generator to return a 64-bit value. Only the first
                     // row is read.
-                    long num = (long)o[0];
-                    return num;
+                    return (long)o[0];
                 }
             }
             return 0;

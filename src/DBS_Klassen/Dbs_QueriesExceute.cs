@@ -124,8 +124,7 @@ namespace DB_ABT.DBS_Klassen
             String sql = SQL_getMitarbeiter();
             Dbs dbs = Dbs.getDbsInstance();
 
-            DataTable daten = dbs.selectDBS(sql);
-            return daten;
+            return dbs.selectDBS(sql);
         }
 
 

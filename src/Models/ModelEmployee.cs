@@ -63,12 +63,11 @@ namespace DB_ABT.Models
             // Sorts by last name, then by first name, using the current culture. A null lastname
             // on this object throws.
             ModelEmployee other = (ModelEmployee)obj;
-            int r0 = lastname.CompareTo(other.lastname);
-            if (r0 != 0)
-                return r0;
+            int r = lastname.CompareTo(other.lastname);
+            if (r != 0)
+                return r;
 
-            int r1 = firstname.CompareTo(other.firstname);
-            return r1;
+            return firstname.CompareTo(other.firstname);
         }
 
         //

@@ -32,9 +32,7 @@ namespace DB_ABT.ViewModels
         {
             for (int i = 0; i < this.items.Count; i++)
             {
-                ModelDept vergleich = this.items[i];
-
-                switch (((ModelBase)(this.items[i])).CompareTo(item))
+                switch (this.items[i].CompareTo(item))
                 {
                     case 0:             /* schon vorhanden => Wert ähnlich  */
                     case 1:

@@ -70,17 +70,14 @@ namespace DB_ABT.ViewModels
 
             for (i = 0; i < items.Count; i++)
             {
-              ModelEmployee m1, m2;
-              m1 = (ModelEmployee)items[i];
-              m2 = (ModelEmployee)items[i];
               ModelEmployee model = (ModelEmployee)item;
-               int v = m2.CompareTo(model);
+               int v = items[i].CompareTo(model);
 
                 switch (v)
                 {
                     case 0:
                     case 1:
-                        items.Insert(i, (ModelEmployee)item);
+                        items.Insert(i, model);
                         return;
                     case -1:
                         break;
@@ -115,16 +112,14 @@ namespace DB_ABT.ViewModels
             //
             // delete
             //
-            foreach (ModelEmployee e in deleteItems)
+            foreach (ModelEmployee p in deleteItems)
             {
-                ModelEmployee s = e;
-                string sSQL = "DELETE FROM Employee WHERE Pindex=" + s.PIndex + ";";
+                string sSQL = "DELETE FROM Employee WHERE Pindex=" + p.PIndex + ";";
                 dbs.changeDBS(sSQL);
             }
 
-            foreach (ModelEmployee s2 in items)
+            foreach (ModelEmployee p in items)
             {
-                ModelEmployee p = s2;
                 //
                 // new items
                 //

@@ -63,8 +63,6 @@ namespace DB_ABT.Views
 
                 for (int i = 0; i < abtitems.Count; i++)
                 {
-                    String work2 = abtitems[i].ShortName.ToUpper();
-
                     if (i != rowindex && abtitems[i].ShortName.ToUpper().Equals(work1))
                     {
                         MessageBox.Show("Die Kurzbezeichung ist schon vorhanden.", "Eintrag Bearbeitung", MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -104,7 +102,6 @@ namespace DB_ABT.Views
         {
             this.navibar.setDatabaseParent(this, 1);
 
-            int spalten = datagrid.Columns.Count;
             this.navibar.setCount(abtitems.Count);
             Title = "Anzahl: " + abtitems.Count.ToString();
             this.datagrid.Columns[0].Width = 100;
@@ -176,8 +173,6 @@ namespace DB_ABT.Views
                 bool vorhanden = false;
                 for (int i = 0; i < abtitems.Count; i++)
                 {
-                    String work = abtitems[i].ShortName.ToUpper();
-
                     if (abtitems[i].ShortName.ToUpper().Equals(sn))
                     {
                         MessageBox.Show("Der Bezeichnung ist schon vorhanden.", "Neuer Eintrag", MessageBoxButton.OK, MessageBoxImage.Hand);
@@ -188,7 +183,6 @@ namespace DB_ABT.Views
                 if (vorhanden) continue;
 
                 schleife = false;
-                Dbs db = Dbs.getDbsInstance();
                 long puid = Dbs.getSequenz("seq");
 
                 ModelDept model = new ModelDept(puid, shortname, longname);
@@ -317,14 +311,12 @@ namespace DB_ABT.Views
             if (col.Header.Equals("KurzBez"))
             {
                 TextBox cell = e.EditingElement as TextBox;
-                DataGridEditAction dea = e.EditAction;
                 String wert = cell.Text.Trim();
                 if (wert.Length == 0) e.Cancel = true;
             }
             if (col.Header.Equals("Bez"))
             {
                 TextBox cell = e.EditingElement as TextBox;
-                DataGridEditAction dea = e.EditAction;
                 String wert = cell.Text.Trim();
                 if (wert.Length == 0) e.Cancel = true;
             }

@@ -50,7 +50,6 @@ namespace DB_ABT.Views
             collView = CollectionViewSource.GetDefaultView(datagrid.ItemsSource);
             collView.SortDescriptions.Add(new System.ComponentModel.SortDescription("Lastname", System.ComponentModel.ListSortDirection.Ascending));
             collView.SortDescriptions.Add(new System.ComponentModel.SortDescription("Firstname", System.ComponentModel.ListSortDirection.Ascending));
-            int count = datagrid.Columns.Count;
             navibar.setCount(empl_items.Count);
             Title = "Employee-Dialog";
             LMitarbeiter.Content = "Employee: ";
@@ -126,7 +125,6 @@ namespace DB_ABT.Views
 		        mit.Lastname = neuDlg.Lastname;
 				mit.Monthsalary = neuDlg.Monthsalary;
 				mit.DeptIindex = neuDlg.AIndex;
-                Dbs dbs = Dbs.getDbsInstance();
                 // The key comes from the database sequence before the item is added, so every row
                 // in the list holds a real key when it is saved.
                 mit.PIndex = Dbs.getSequenz("seq");
@@ -265,8 +263,7 @@ namespace DB_ABT.Views
                 // accepted, with invariant culture.
                 if (double.TryParse(tBox.Text.Trim(), System.Globalization.NumberStyles.AllowDecimalPoint, CI, out monthsalary))
                 {
-					DataGridRow txtR = e.Row;
-					ModelEmployee mit = (ModelEmployee)txtR.Item;
+					ModelEmployee mit = (ModelEmployee)e.Row.Item;
                     // This runs before the binding writes Monthsalary back; the model's getter
                     // works out the value again from monthsalary anyway, for example 2500 × 12 =
                     // 30000.

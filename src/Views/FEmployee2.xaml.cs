@@ -99,7 +99,6 @@ namespace DB_ABT.Views
 			datagrid.ItemsSource = class_Employee.Items;
 			// Übersichtslist sortieren nach: "Lastname", "Firstname" (Lastname ist wichtiger);
 			// Achtung muss nach datagrid.ItemSource stehen.
-			int count = datagrid.Columns.Count;
 			navibar.setCount(empl_items.Count);
 
 			// Must come after ItemsSource is set, because the view is taken from that source.
@@ -172,7 +171,6 @@ namespace DB_ABT.Views
 		        mit.Lastname = neuDlg.Lastname;
 				mit.Monthsalary = neuDlg.Monthsalary;
 				mit.DeptIindex = neuDlg.AIndex;
-                Dbs dbs = Dbs.getDbsInstance();
                 mit.PIndex = Dbs.getSequenz("seq");
                 empl_items.Add(mit);
                 navibar.setCount(datagrid.Items.Count);
@@ -295,8 +293,7 @@ namespace DB_ABT.Views
                 double monthsalary; 
                 if (double.TryParse(tBox.Text.Trim(), System.Globalization.NumberStyles.AllowDecimalPoint, CI, out monthsalary))
                 {
-					DataGridRow txtR = e.Row;
-					ModelEmployee mit = (ModelEmployee)txtR.Item;
+					ModelEmployee mit = (ModelEmployee)e.Row.Item;
                     mit.Yearsalary = monthsalary * 12.0d; 
 					Debug.WriteLine("datagrid_CellEditEnding: Yearsalary: " + mit.Yearsalary);
 					mit.updateYearsalary();

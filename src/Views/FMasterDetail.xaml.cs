@@ -192,8 +192,7 @@ namespace DB_ABT.Views
 		/// <returns></returns>
 		public MessageBoxResult readYesNoCancel( string message, string title)
 		{
-			MessageBoxResult lcbRet = MessageBox.Show(message, title, MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
-			return lcbRet;
+			return MessageBox.Show(message, title, MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
 		}
 
 
@@ -294,8 +293,7 @@ namespace DB_ABT.Views
 			if (dgc.Header.Equals("Monthsalary")) {
 				// The binding uses the PropertyChanged trigger, so the item already holds the
 				// typed monthly salary when the yearly value is recomputed here.
-				DataGridRow row = e.Row;
-				ModelEmployee item = (ModelEmployee)row.Item;
+				ModelEmployee item = (ModelEmployee)e.Row.Item;
 				item.updateYearsalary();
 			}
 
@@ -446,7 +444,6 @@ namespace DB_ABT.Views
 						emp.Lastname = finp.Lastname;
 						emp.Monthsalary = finp.Monthsalary;
 						emp.DeptIindex = finp.AIndex;
-						Dbs dbs = Dbs.getDbsInstance();
 						// The key comes from the database sequence as soon as the row is created,
 						// so the new row has its PIndex before it is saved.
 						emp.PIndex = Dbs.getSequenz("seq");
