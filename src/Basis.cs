@@ -65,12 +65,12 @@ if (input==null)
 public static string getProgPath()
 {
   string[] commandLineArgs = Environment.GetCommandLineArgs();
-  string str1 = commandLineArgs[0];
-  int num = str1.LastIndexOf("\\");
-  string str2 = str1.Substring(0, num + 1);
-  if (!str2.EndsWith("\\"))
-    str2 += "\\";
-  return str2;
+  string progFile = commandLineArgs[0];
+  int pos = progFile.LastIndexOf("\\");
+  string path = progFile.Substring(0, pos + 1);
+  if (!path.EndsWith("\\"))
+    path += "\\";
+  return path;
 }
 
     /// <summary>
@@ -142,15 +142,15 @@ public static string Long_Str_Komma(long number)
 /// </summary>
 public static string Best_KB(long size)
 {
-  double num = size / 1024.0;
+  double kb = size / 1024.0;
   if (size < 1000L)
     return size.ToString() + " Bytes";
-  if (num < 1000.0)
-    return num.ToString("#.#") + " KB";
-  double d = num / 1024.0;
-  if (d < 1000.0)
-    return d.ToString("#.#") + " MB";
-  return (d / 1024.0).ToString("#.##") + " GB";
+  if (kb < 1000.0)
+    return kb.ToString("#.#") + " KB";
+  double mb = kb / 1024.0;
+  if (mb < 1000.0)
+    return mb.ToString("#.#") + " MB";
+  return (mb / 1024.0).ToString("#.##") + " GB";
 }
 
 /// <summary>
@@ -204,11 +204,11 @@ public static bool CheckDateinamen(string filename)
 /// </summary>
 public static void splitFilename(string pathFilename, out string path, out string filename)
 {
-  int num = pathFilename.LastIndexOf("\\");
-  if (num >= 0)
+  int pos = pathFilename.LastIndexOf("\\");
+  if (pos >= 0)
   {
-    path = pathFilename.Substring(0, num + 1);
-    filename = pathFilename.Substring(num + 1);
+    path = pathFilename.Substring(0, pos + 1);
+    filename = pathFilename.Substring(pos + 1);
   }
   else
   {
@@ -231,8 +231,8 @@ public static string HeaderFolder(string path)
   if (path.LastIndexOf("\\") < 0)
     return path;
   string[] separator = new string[1] { "\\" };
-  string[] strArray = path.Split(separator, StringSplitOptions.None);
-  if (strArray.Length <= 2)
+  string[] folders = path.Split(separator, StringSplitOptions.None);
+  if (folders.Length <= 2)
     return path;
   return path.Substring(0, 3) + "..." + path.Substring(path.LastIndexOf("\\") + 1);
 }
@@ -254,17 +254,17 @@ public static string getLastFolder(string path)
 
 public static string getPath(string filename)
 {
-  int num = filename.LastIndexOf("\\");
-  if (num >= 0)
-    return filename.Substring(0, num + 1);
+  int pos = filename.LastIndexOf("\\");
+  if (pos >= 0)
+    return filename.Substring(0, pos + 1);
   return "";
 }
 
 public static string getFilename(string sPathFilename)
 {
-  int num = sPathFilename.LastIndexOf('\\');
-  if (num >= 0)
-    return sPathFilename.Substring(num + 1);
+  int pos = sPathFilename.LastIndexOf('\\');
+  if (pos >= 0)
+    return sPathFilename.Substring(pos + 1);
   return sPathFilename;
 }
 
@@ -548,28 +548,28 @@ public static string getUHP(int iValue)
       return "Warnung";
     if (iValue == 32)
       return "Abzug";
-    string str2 = "";
+    string tags = "";
     if ((iValue & 17) == 17)
-      str2 = str2 + " Rb";
+      tags = tags + " Rb";
     else
     {
       if ((iValue & 1) == 1)
-        str2 = str2 + " Rl";
+        tags = tags + " Rl";
       if ((iValue & 16) == 16)
-        str2 = str2 + " Rr";
+        tags = tags + " Rr";
     }
     if ((iValue & 10) == 10)
-      str2 = str2 + " Böb";
+      tags = tags + " Böb";
     else
     {
       if ((iValue & 2) == 2)
-        str2 = str2 + " Böl";
+        tags = tags + " Böl";
       if ((iValue & 8) == 8)
-        str2 = str2 + " Bör";
+        tags = tags + " Bör";
     }
     if ((iValue & 4) == 4)
-      str2 = str2 + " S";
-    str = str2.Trim();
+      tags = tags + " S";
+    str = tags.Trim();
   }
   return str;
 }

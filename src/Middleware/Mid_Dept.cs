@@ -16,12 +16,12 @@ namespace DB_ABT.Middleware
             //
             // alle Abteilungen lesen
             //
-            ViewModels.ObservableCollection_Dept VMeds = Dbs_QueriesExceute.getItemsFromDept();
+            ObservableCollection_Dept class_Dept = Dbs_QueriesExceute.getItemsFromDept();
     
             //
             // Anzeige 
             //
-            FAbteilung f = new FAbteilung(owner,caption,VMeds);
+            FAbteilung f = new FAbteilung(owner,caption,class_Dept);
             // Modal: this blocks until the department window closes.
             f.ShowDialog();
 

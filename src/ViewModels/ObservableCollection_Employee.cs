@@ -125,24 +125,24 @@ namespace DB_ABT.ViewModels
                 //
                 if (p.newAttrib == true)
                 {
-                    string sSQL3 = "INSERT INTO Employee(Pindex, firstname, lastname, monthsalary, deptindex) Values ("
+                    string sSQL = "INSERT INTO Employee(Pindex, firstname, lastname, monthsalary, deptindex) Values ("
                             + p.PIndex + ", "
                             + p.getFirstnameQuote()  + ", "
                             + p.getLastameQuote() + ", "
                             + p.Monthsalary.ToString(CultureInfo.InvariantCulture) + ", "
                             + p.DeptIindex + ");";
-                     dbs.changeDBS(sSQL3);
+                     dbs.changeDBS(sSQL);
                     continue;
                 }
 
                 if (p.modifyAttrib == true)
                 {
-                    string sSQL2 = "UPDATE Employee  SET firstname=" + p.getFirstnameQuote()
+                    string sSQL = "UPDATE Employee  SET firstname=" + p.getFirstnameQuote()
                         + ", lastname=" + p.getLastameQuote()
                             + ", monthsalary=" + p.Monthsalary.ToString(CultureInfo.InvariantCulture)
                             + ", deptindex= " + p.DeptIindex
                             + "  WHERE Pindex=" + p.PIndex + ";";
-                    dbs.changeDBS(sSQL2);
+                    dbs.changeDBS(sSQL);
                     continue;
                 }
             }

@@ -33,14 +33,14 @@ namespace DB_ABT.Views
             }
         }
 
-        public class AbteilungValidationRule1 : ValidationRule
+        public class AbteilungValidationRule : ValidationRule
         {
             private System.Windows.Controls.DataGrid grid;
             private System.Collections.ObjectModel.ObservableCollection<ModelDept> abtitems;
             private IError error;
 
 
-            public AbteilungValidationRule1(IError error, System.Windows.Controls.DataGrid grid, System.Collections.ObjectModel.ObservableCollection<ModelDept> abtitems)
+            public AbteilungValidationRule(IError error, System.Windows.Controls.DataGrid grid, System.Collections.ObjectModel.ObservableCollection<ModelDept> abtitems)
             {
                 this.error = error;
                 this.grid = grid;
@@ -53,8 +53,8 @@ namespace DB_ABT.Views
                 BindingGroup group = (value as BindingGroup);
                 ModelDept cell = group.Items[0] as ModelDept;
                 int rowindex = this.abtitems.IndexOf(cell);
-                String work1 = cell.ShortName.Trim().ToUpper();
-                if (work1.Length == 0)
+                String sn = cell.ShortName.Trim().ToUpper();
+                if (sn.Length == 0)
                 {
                     MessageBox.Show("Bitte geben Sie einen Kurzbezeichung ein. Eine leere Kurzbezeichung ist verboten.", "Eintrag Bearbeitung", MessageBoxButton.OK, MessageBoxImage.Hand);
                     error.setError(true);
@@ -63,7 +63,7 @@ namespace DB_ABT.Views
 
                 for (int i = 0; i < abtitems.Count; i++)
                 {
-                    if (i != rowindex && abtitems[i].ShortName.ToUpper().Equals(work1))
+                    if (i != rowindex && abtitems[i].ShortName.ToUpper().Equals(sn))
                     {
                         MessageBox.Show("Die Kurzbezeichung ist schon vorhanden.", "Eintrag Bearbeitung", MessageBoxButton.OK, MessageBoxImage.Hand);
                         error.setError(true);
@@ -91,7 +91,7 @@ namespace DB_ABT.Views
             this.datagrid.ItemsSource    = abt_class.Items;
 
             datagrid.RowValidationRules.Add(
-                new AbteilungValidationRule1(this, this.datagrid, this.abtitems)
+                new AbteilungValidationRule(this, this.datagrid, this.abtitems)
                 {
                     ValidationStep = ValidationStep.UpdatedValue
                 }

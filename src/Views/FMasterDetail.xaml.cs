@@ -464,18 +464,18 @@ namespace DB_ABT.Views
 		public void setDelete(int nr) {
 			switch (nr) {
 				case 1:
-					ModelDept item1 = (ModelDept)datagridDept.SelectedItem;
-					if (item1 != null) {
+					ModelDept dept = (ModelDept)datagridDept.SelectedItem;
+					if (dept != null) {
 						// A department is deleted only if no employee in the database references
 						// its PIndex.
-						bool b = Dbs_QueriesExceute.isForeignKeyInMitarbeiter(item1.PIndex);
-						if (b) {
+						bool key = Dbs_QueriesExceute.isForeignKeyInMitarbeiter(dept.PIndex);
+						if (key) {
 							Basis.Message("Diese Abteilung darf nicht gelöscht werden, da sie noch verwendet wird", "Hinweis");
 						} else {
-							if (Basis.readYesNo("Wollen Sie wirklich diese Abteilung löschen ?\r\nAbteilung: " + item1.ShortName + " (" + item1.LongName + ")", "Abteilung löschen")) {
+							if (Basis.readYesNo("Wollen Sie wirklich diese Abteilung löschen ?\r\nAbteilung: " + dept.ShortName + " (" + dept.LongName + ")", "Abteilung löschen")) {
 								// The delete goes through the wrapper so that it counts in
 								// getDeleteItemsCount and is picked up on save.
-								class_Dept.Delete(item1);
+								class_Dept.Delete(dept);
 								navibar1.setCount(datagridDept.Items.Count);
 							}
 						}
