@@ -79,10 +79,6 @@ namespace DB_ABT.Models
             // becomes ''.
             return "'" + (firstname ?? "").Replace("'", "''") + "'";
         }
-        public string getLastameQuote()
-        {
-            return "'" + (lastname ?? "").Replace("'", "''") + "'";
-        }
         //
         // public properties
         //

@@ -128,7 +128,7 @@ namespace DB_ABT.ViewModels
                     string sSQL = "INSERT INTO Employee(Pindex, firstname, lastname, monthsalary, deptindex) Values ("
                             + p.PIndex + ", "
                             + p.getFirstnameQuote()  + ", "
-                            + p.getLastameQuote() + ", "
+                            + p.getLastnameQuote() + ", "
                             + p.Monthsalary.ToString(CultureInfo.InvariantCulture) + ", "
                             + p.DeptIindex + ");";
                      dbs.changeDBS(sSQL);
@@ -138,7 +138,7 @@ namespace DB_ABT.ViewModels
                 if (p.modifyAttrib == true)
                 {
                     string sSQL = "UPDATE Employee  SET firstname=" + p.getFirstnameQuote()
-                        + ", lastname=" + p.getLastameQuote()
+                        + ", lastname=" + p.getLastnameQuote()
                             + ", monthsalary=" + p.Monthsalary.ToString(CultureInfo.InvariantCulture)
                             + ", deptindex= " + p.DeptIindex
                             + "  WHERE Pindex=" + p.PIndex + ";";

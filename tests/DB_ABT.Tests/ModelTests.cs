@@ -27,7 +27,7 @@ namespace DB_ABT.Tests
 
             ModelEmployee empl = new ModelEmployee(1, "D'Arcy", "O'Neil", 1000, 1);
             Assert.Equal("'D''Arcy'", empl.getFirstnameQuote());
-            Assert.Equal("'O''Neil'", empl.getLastameQuote());
+            Assert.Equal("'O''Neil'", empl.getLastnameQuote());
         }
 
         [Fact]
